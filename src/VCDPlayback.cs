@@ -3,7 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Diagnostics.CodeAnalysis;
-using Nero.Framework.MediaLibrary.Helper;
+using Ellemex.Framework.MediaLibrary.Helper;
 
 namespace PlaybackLibrary
 {

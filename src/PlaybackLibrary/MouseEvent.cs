@@ -13,6 +13,8 @@ namespace PlaybackLibrary
         MouseMove = 6,
         MouseEnter = 7,
         MouseLeave = 8,
+        [System.Obsolete("A click is a LeftMouseDown followed by a LeftMouseUp.")]
+        MouseClick = 9,
     }
 
     internal struct MouseEventParameter

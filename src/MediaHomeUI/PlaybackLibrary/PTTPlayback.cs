@@ -8,7 +8,6 @@ using System.Windows.Threading;
 using NMPlaybackComponentLib;
 using NMCoFoundationLib;
 using Ellemex.Framework.MediaLibrary.Helper;
-using Ellemex.Framework.MediaLibrary.APIs;
 using System.ComponentModel;
 
 namespace PlaybackLibrary
@@ -1390,6 +1389,32 @@ namespace PlaybackLibrary
         #endregion settings
 
         #region Customized osd
+
+        public override void SetOSDAlphaBitmap(IntPtr hdcOsd, System.Drawing.RectangleF destinationRectangle, System.Drawing.Rectangle sourceRectangle, float alpha)
+        {
+            using (AutoComPtr<INMPCVideoRendererMixerBitmap> alphaBitmap = PTTHelper.RequestRuntimeControlInterface<INMPCVideoRendererMixerBitmap>(MediaPlayback))
+            {
+                alphaBitmap.Ptr.SetAlphaBitmap(hdcOsd, ToRect(sourceRectangle), ToRect(destinationRectangle), alpha);
+            }
+        }
+
+        public override void UpdateOSDAlphaBitmap(IntPtr hdcOsd, System.Drawing.RectangleF destinationRectangle, System.Drawing.Rectangle sourceRectangle, float alpha)
+        {
+            using (AutoComPtr<INMPCVideoRendererMixerBitmap> alphaBitmap = PTTHelper.RequestRuntimeControlInterface<INMPCVideoRendererMixerBitmap>(MediaPlayback))
+            {
+                alphaBitmap.Ptr.UpdateAlphaBitmap(hdcOsd, ToRect(sourceRectangle), ToRect(destinationRectangle), alpha);
+            }
+        }
+
+        private static tagRECT ToRect(System.Drawing.Rectangle rectangle)
+        {
+            return new tagRECT { left = rectangle.Left, top = rectangle.Top, right = rectangle.Right, bottom = rectangle.Bottom };
+        }
+
+        private static tagRECTF ToRect(System.Drawing.RectangleF rectangle)
+        {
+            return new tagRECTF { left = rectangle.Left, top = rectangle.Top, right = rectangle.Right, bottom = rectangle.Bottom };
+        }
 
         public override void ClearOSDAlphaBitmap()
         {

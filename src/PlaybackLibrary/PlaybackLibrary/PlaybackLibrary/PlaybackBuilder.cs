@@ -12,11 +12,8 @@ using System.Windows.Media;
 using System.Collections.ObjectModel;
 using Ellemex.License;
 using Olymp.Sdk.Helper;
-using CoFoundationWrapper.Unsafe;
 using System.ComponentModel;
 using Ellemex.Library.Extensions;
-using Ellemex.Multimedia.PlaybackCore.Unsafe;
-using Ellemex.Multimedia.PlaybackCore;
 using System.Diagnostics.CodeAnalysis;
 
 namespace PlaybackLibrary
@@ -1224,13 +1221,13 @@ namespace PlaybackLibrary
 
         currentPlayer.SetEnhancedResizeSharpness(enhancedResizeSharpness);
 
-        if (ErrorCode == PlaybackErrorCode.NoError)
+        if (ErrorCode == PlaybackErrorCode.Success)
         {
           PlaybackErrorCode result = currentPlayer.Setup(renderWindowHandle, uri, sourceType, startPosition);
-          if (ErrorCode == PlaybackErrorCode.NoError)
+          if (ErrorCode == PlaybackErrorCode.Success)
           {
             ErrorCode = result;
-            if (result == PlaybackErrorCode.NoError)
+            if (result == PlaybackErrorCode.Success)
             {
               // Can avoid some flickering in the window in case there is a size defined before startup and
               // the player starts immediatelly
@@ -1626,7 +1623,7 @@ namespace PlaybackLibrary
 
     internal bool CanSetRenderingMode()
     {
-      return (TargetType != RenderingTargetType.InternalSurface);
+      return (TargetType != RenderingTargetType.D3DImage);
     }
 
     internal void SetRenderingModeControl()

@@ -15,7 +15,6 @@ namespace PlaybackLibrary
 
     using Ellemex.Framework.MediaLibrary.Helper;
 
-    using NERADVRLib;
     using System.Globalization;
     /// <summary>
     /// helper class to wrap Ellemex PlaybackEngine PTT methods
@@ -169,7 +168,7 @@ namespace PlaybackLibrary
         /// <returns>a media target to receive the rendering</returns>
         internal static INMPCMediaTarget GetMediaTarget(RenderingTargetType targetType, IntPtr WindowHandle)
         {
-            if (targetType == RenderingTargetType.SurfaceDynamicTexture)
+            if (targetType == RenderingTargetType.D3DImage)
             {
                 throw new NotImplementedException();
             }
@@ -567,17 +566,17 @@ namespace PlaybackLibrary
             {
                 switch (mode)
                 {
-                    case AudioOutputMode.EllemexSurround20:
+                    case AudioOutputMode.NeroSurround20:
                         audioRemix.Ptr.PreferredOutputHardware = "NMPC.Settings.Value.Preferred.Output.Hardware.Two.Channel..{48DC5550-04C7-4639-B4B5-C692C93B3676";
                         audioRemix.Ptr.DownmixMode = "NMPC.Settings.Value.Downmix.Mode.Ellemex.Surround..{07438BAD-3A53-42a4-AC22-E8C7885EBE26}";
                         audioRemix.Ptr.UpmixMode = "NMPC.Settings.Value.Upmix.Mode.Default..{8C5381D4-CAC4-44df-B2DA-CC0F1A7BD73F}";
                         break;
-                    case AudioOutputMode.EllemexSurround51:
+                    case AudioOutputMode.NeroSurround51:
                         audioRemix.Ptr.PreferredOutputHardware = "NMPC.Settings.Value.Preferred.Output.Hardware.Six.Channel..{CB23104F-B945-4bbc-81CF-609D96971D70}";
                         audioRemix.Ptr.DownmixMode = "NMPC.Settings.Value.Downmix.Mode.Default..{A4FFF17F-5948-4bff-9921-D88E6993DCA9}";
                         audioRemix.Ptr.UpmixMode = "NMPC.Settings.Value.Upmix.Mode.Ellemex.Surround..{C5EE77F7-E322-47ec-944C-A20BE114E0AB}";
                         break;
-                    case AudioOutputMode.EllemexSurround71:
+                    case AudioOutputMode.NeroSurround71:
                         audioRemix.Ptr.PreferredOutputHardware = "NMPC.Settings.Value.Preferred.Output.Hardware.Eight.Channel..{983C47AA-5A67-4b61-835F-5DE01B8D178E}";
                         audioRemix.Ptr.DownmixMode = "NMPC.Settings.Value.Downmix.Mode.Default..{A4FFF17F-5948-4bff-9921-D88E6993DCA9}";
                         audioRemix.Ptr.UpmixMode = "NMPC.Settings.Value.Upmix.Mode.Ellemex.Surround..{C5EE77F7-E322-47ec-944C-A20BE114E0AB}";

@@ -6,7 +6,6 @@ using System.Windows;
 
 using NMPlaybackComponentLib;
 
-using Ellemex.Misc.Native;
 
 namespace PlaybackLibrary
 {

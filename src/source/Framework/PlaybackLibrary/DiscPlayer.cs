@@ -10,11 +10,9 @@ using System.Runtime.InteropServices.ComTypes;
 using System.Threading;
 using System.Windows.Input;
 using System.Windows.Threading;
-using Ellemex.Library.CollectionExtensions;
 using Ellemex.Library.Extensions;
 using Olymp.Features.Playback;
 using Olymp.Sdk.Helper;
-using Medialib;
 
 namespace PlaybackLibrary
 {
@@ -153,7 +151,7 @@ namespace PlaybackLibrary
         {
             base.SetupFinalized();
 
-            if (PlaybackErrorCode.None == ErrorCode)
+            if (PlaybackErrorCode.Success == ErrorCode)
             {
                 DriveInfo driveInfo = null;
                 try
