@@ -86,7 +86,12 @@ namespace NMPlaybackComponentLib
             Reset();
         }
 
-        public void EndSetup() => setupEnded = true;
+        /// <summary>Ends the setup (TitleChanged when a title is current).</summary>
+        public void EndSetup()
+        {
+            setupEnded = true;
+            if (title >= 0) Push(EngineTags.TitleChanged);
+        }
 
         /// <summary>Unloads the disc and drops the event queue.</summary>
         public void Shutdown()
@@ -345,12 +350,16 @@ namespace NMPlaybackComponentLib
 
         public bool CanSelectMenu(string menu) => disc != null && disc.Menus.Contains(menu, StringComparer.OrdinalIgnoreCase);
 
-        /// <summary>Enters a menu of the disc (DomainChanged); entered from a title, that title and position are kept for Resume.</summary>
+        /// <summary>
+        /// Enters a menu of the disc (DomainChanged); entered from a title, that title and position are kept for Resume
+        /// (TitleChanged).
+        /// </summary>
         public void SelectMenu(string menu)
         {
             RequireDisc();
             if (!CanSelectMenu(menu)) throw new ArgumentException("The disc has no such menu: " + menu, nameof(menu));
             Update();
+            bool fromTitle = !inMenu && title >= 0;
             if (!inMenu)
             {
                 inMenu = true;
@@ -361,11 +370,12 @@ namespace NMPlaybackComponentLib
             }
             button = 0;
             Push(EngineTags.DomainChanged);
+            if (fromTitle) Push(EngineTags.TitleChanged);
         }
 
         public bool CanResume() => inMenu && resumeTitle >= 0;
 
-        /// <summary>Leaves the menu for the title and position it was entered from.</summary>
+        /// <summary>Leaves the menu for the title and position it was entered from (DomainChanged, TitleChanged).</summary>
         public void Resume()
         {
             if (!CanResume()) throw new InvalidOperationException("There is nothing to resume.");
@@ -374,6 +384,7 @@ namespace NMPlaybackComponentLib
             position = resumePosition;
             chapter = ChapterAt(position);
             LeaveMenu();
+            Push(EngineTags.TitleChanged);
         }
 
         void LeaveMenu()

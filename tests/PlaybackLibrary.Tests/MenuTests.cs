@@ -18,12 +18,17 @@ namespace PlaybackLibrary.Tests
                 Assert.False(disc.Player.IsMenuActive());
 
                 disc.Player.Position = TimeSpan.FromMinutes(20);
+                disc.PumpEvents();
+                disc.Events.Clear();
                 disc.Player.GoToRootMenu();
                 Assert.True(disc.Player.IsMenuActive());
                 Assert.True(disc.Player.CanResume);
                 Assert.Contains(PlaybackEventCode.DomainChanged, disc.PumpEvents());
+                Assert.Contains(PlaybackEventCode.TitleChanged, disc.Events);
 
+                disc.Events.Clear();
                 Assert.True(disc.Player.Resume());
+                Assert.Contains(PlaybackEventCode.TitleChanged, disc.PumpEvents());
                 Assert.False(disc.Player.IsMenuActive());
                 Assert.Equal(TimeSpan.FromMinutes(20), disc.Player.Position);
                 Assert.False(disc.Player.Resume());

@@ -12,6 +12,7 @@ namespace PlaybackLibrary.Tests
             {
                 Assert.Equal(PlaybackErrorCode.Success, disc.SetupResult);
                 Assert.Equal(TimeSpan.FromMinutes(90), disc.Player.Duration);
+                Assert.Contains(PlaybackEventCode.TitleChanged, disc.PumpEvents());
             }
 
             using (TestDisc empty = TestDisc.Dvd(null))
@@ -26,6 +27,8 @@ namespace PlaybackLibrary.Tests
         {
             using (TestDisc disc = TestDisc.Dvd())
             {
+                disc.PumpEvents();
+                disc.Events.Clear();
                 disc.Player.Play();
                 Assert.True(disc.Player.IsPlaying());
                 Assert.True(disc.Player.CanPause());
