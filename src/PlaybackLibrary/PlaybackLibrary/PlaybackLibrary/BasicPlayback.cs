@@ -199,9 +199,8 @@ namespace PlaybackLibrary
         PlaySourceType = sourceType;
         SetPlaybackUri(uri);
 
-        System.Windows.Forms.UserControl old;
-        System.Windows.Forms.UserControl renderWindow = GetRenderWindow(sourceType, out old);
-        IntPtr renderWindowHandle = (IntPtr)Invoke(new Func<IntPtr>(() => renderWindow.Handle));
+        System.Windows.Forms.UserControl old = null;
+        IntPtr renderWindowHandle = (IntPtr)Invoke(new Func<IntPtr>(() => GetRenderWindow(sourceType, out old).Handle));
         BuildPlayback(renderWindowHandle, uri, sourceType, startPosition);
         if (ErrorCode == PlaybackErrorCode.Success)
         {
