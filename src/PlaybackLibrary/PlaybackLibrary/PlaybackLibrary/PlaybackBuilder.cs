@@ -1017,7 +1017,7 @@ namespace PlaybackLibrary
           {
             if (player.SetMute(mute))
             {
-              isMuted = mute;
+              Mute = mute;
             }
           }
         }
