@@ -274,22 +274,22 @@ namespace PlaybackLibrary
         /// <summary>
         /// Gets the secondary video streams.
         /// </summary>
-        public abstract ICollectionView GetSeconderyVideoStreams();
+        public abstract ICollectionView GetSecondaryVideoStreams();
 
         /// <summary>
         /// Selects a secondary video stream.
         /// </summary>
-        public abstract bool SelectSeconderyVideo(int number);
+        public abstract bool SelectSecondaryVideo(int number);
 
         /// <summary>
         /// Turns the secondary video on or off.
         /// </summary>
-        public abstract bool EnableSeconderyVideo(bool isActive);
+        public abstract bool EnableSecondaryVideo(bool isActive);
 
         /// <summary>
         /// Gets a value indicating whether the secondary video is on.
         /// </summary>
-        public abstract bool IsSeconderyVideoEnabled { get; }
+        public abstract bool IsSecondaryVideoEnabled { get; }
 
         /// <summary>
         /// Gets the index of the current video stream.
@@ -339,12 +339,12 @@ namespace PlaybackLibrary
         /// <summary>
         /// Turns the secondary audio on or off.
         /// </summary>
-        public abstract bool EnableSeconderyAudio(bool isActive);
+        public abstract bool EnableSecondaryAudio(bool isActive);
 
         /// <summary>
         /// Gets a value indicating whether the secondary audio is on.
         /// </summary>
-        public abstract bool IsSeconderyAudioEnabled { get; }
+        public abstract bool IsSecondaryAudioEnabled { get; }
 
         /// <summary>
         /// Gets the decoder's input and output for the current audio stream.

@@ -773,35 +773,35 @@ namespace PlaybackLibrary
         }
 
         /// <summary>
-        /// See <see cref="PlayerInterfaceDoc.GetSeconderyVideoStreams">PlayerInterface.GetSeconderyVideoStreams</see> for details.
+        /// See <see cref="PlayerInterfaceDoc.GetSecondaryVideoStreams">PlayerInterface.GetSecondaryVideoStreams</see> for details.
         /// </summary>
-        public override ICollectionView GetSeconderyVideoStreams()
+        public override ICollectionView GetSecondaryVideoStreams()
         {
             return PlaybackEventHelper.GetNewView(new List<VideoStreamInfo>(), -1);
         }
 
         /// <summary>
-        /// See <see cref="PlayerInterfaceDoc.SelectSeconderyVideo">PlayerInterface.SelectSeconderyVideo</see> for details.
+        /// See <see cref="PlayerInterfaceDoc.SelectSecondaryVideo">PlayerInterface.SelectSecondaryVideo</see> for details.
         /// </summary> 
-        public override bool SelectSeconderyVideo(int number)
+        public override bool SelectSecondaryVideo(int number)
         {
             //not support
             return false;
         }
 
         /// <summary>
-        /// See <see cref="PlayerInterfaceDoc.EnableSeconderyVideo">PlayerInterface.EnableSeconderyVideo</see> for details.
+        /// See <see cref="PlayerInterfaceDoc.EnableSecondaryVideo">PlayerInterface.EnableSecondaryVideo</see> for details.
         /// </summary>
-        public override bool EnableSeconderyVideo(bool isActive)
+        public override bool EnableSecondaryVideo(bool isActive)
         {
             //not support
             return false;
         }
 
         /// <summary>
-        /// See <see cref="PlayerInterfaceDoc.IsSeconderyVideoEnabled">PlayerInterface.IsSeconderyVideoEnabled</see> for details.
+        /// See <see cref="PlayerInterfaceDoc.IsSecondaryVideoEnabled">PlayerInterface.IsSecondaryVideoEnabled</see> for details.
         /// </summary>
-        public override bool IsSeconderyVideoEnabled
+        public override bool IsSecondaryVideoEnabled
         {
             get
             {
@@ -907,18 +907,18 @@ namespace PlaybackLibrary
         }
 
         /// <summary>
-        /// See <see cref="PlayerInterfaceDoc.EnableSeconderyAudio">PlayerInterface.EnableSeconderyAudio</see> for details.
+        /// See <see cref="PlayerInterfaceDoc.EnableSecondaryAudio">PlayerInterface.EnableSecondaryAudio</see> for details.
         /// </summary> 
-        public override bool EnableSeconderyAudio(bool isActive)
+        public override bool EnableSecondaryAudio(bool isActive)
         {
             //not support
             return false;
         }
 
         /// <summary>
-        /// See <see cref="PlayerInterfaceDoc.IsSeconderyAudioEnabled">PlayerInterface.IsSeconderyAudioEnabled</see> for details.
+        /// See <see cref="PlayerInterfaceDoc.IsSecondaryAudioEnabled">PlayerInterface.IsSecondaryAudioEnabled</see> for details.
         /// </summary>
-        public override bool IsSeconderyAudioEnabled
+        public override bool IsSecondaryAudioEnabled
         {
             get
             {

@@ -380,7 +380,7 @@ namespace PlaybackLibrary
           InternalPlaybackBase player = CurrentPlayer;
           if (player != null)
           {
-            player.EnableSeconderyAudio(isActive);
+            player.EnableSecondaryAudio(isActive);
           }
         }
         catch (Exception ex)
@@ -910,7 +910,7 @@ namespace PlaybackLibrary
           InternalPlaybackBase player = CurrentPlayer;
           if (player != null)
           {
-            if (player.SelectSeconderyVideo(number))
+            if (player.SelectSecondaryVideo(number))
             {
               CurrentSecondaryVideoIndex = number;
             }
@@ -933,7 +933,7 @@ namespace PlaybackLibrary
           InternalPlaybackBase player = CurrentPlayer;
           if (player != null)
           {
-            player.EnableSeconderyVideo(isActive);
+            player.EnableSecondaryVideo(isActive);
           }
         }
         catch (Exception ex)
@@ -971,7 +971,7 @@ namespace PlaybackLibrary
       InternalPlaybackBase player = CurrentPlayer;
       if (player != null)
       {
-        ICollectionView videoStreams = player.GetSeconderyVideoStreams();
+        ICollectionView videoStreams = player.GetSecondaryVideoStreams();
 
         if (videoStreams != null)
         {
