@@ -164,9 +164,9 @@ namespace PlaybackLibrary
         /// Get a media target from the handle of window and rendering mode
         /// </summary>
         /// <param name="targetType">the type of render target to create</param>
-        /// <param name="WindowHandle">handle of the output windows</param>
+        /// <param name="windowHandle">handle of the output windows</param>
         /// <returns>a media target to receive the rendering</returns>
-        internal static INMPCMediaTarget GetMediaTarget(RenderingTargetType targetType, IntPtr WindowHandle)
+        internal static INMPCMediaTarget GetMediaTarget(RenderingTargetType targetType, IntPtr windowHandle)
         {
             if (targetType == RenderingTargetType.D3DImage)
             {
@@ -175,7 +175,7 @@ namespace PlaybackLibrary
 
             using (var mediaTargetFactory = new AutoComPtr<NMPCMediaTargetFactoryClass>(new NMPCMediaTargetFactoryClass()))
             {
-                return mediaTargetFactory.Ptr.CreateMediaTargetByWindowHandle(WindowHandle);
+                return mediaTargetFactory.Ptr.CreateMediaTargetByWindowHandle(windowHandle);
             }
         }
         #endregion
@@ -729,9 +729,9 @@ namespace PlaybackLibrary
         public static void SetDisplayArea(
             this NMPCAdvancedMediaPlaybackClass mediaPlayback, int x, int y, int width, int height)
         {
-            using (AutoComPtr<INMPCRTVideoWindow> renderningTarget = mediaPlayback.RequestRuntimeControlInterface<INMPCRTVideoWindow>())
+            using (AutoComPtr<INMPCRTVideoWindow> renderingTarget = mediaPlayback.RequestRuntimeControlInterface<INMPCRTVideoWindow>())
             {
-                renderningTarget.Ptr.SetDisplayArea(x, y, width, height);
+                renderingTarget.Ptr.SetDisplayArea(x, y, width, height);
             }
         }
 
@@ -749,9 +749,9 @@ namespace PlaybackLibrary
                 return;
             }
 
-            using (AutoComPtr<INMPCRTVideoWindow> renderningTarget = mediaPlayback.RequestRuntimeControlInterface<INMPCRTVideoWindow>())
+            using (AutoComPtr<INMPCRTVideoWindow> renderingTarget = mediaPlayback.RequestRuntimeControlInterface<INMPCRTVideoWindow>())
             {
-                renderningTarget.Ptr.SetWindowHandle(targetWindow);
+                renderingTarget.Ptr.SetWindowHandle(targetWindow);
             }
         }
 
@@ -1226,10 +1226,9 @@ namespace PlaybackLibrary
                                 elementSelection.Ptr.GetElementInfo(i)))
                             {
                                 var audio = new AudioStreamInfo();
-                                string LanguageId = "";
                                 try
                                 {
-                                    LanguageId = elementInfo.Ptr.GetValue(NMPC_ELEMENTINFO_VALUE_TYPE.NMPC_ELEMENTINFO_LANGUAGE_ID) as string;
+                                    audio.LanguageId = elementInfo.Ptr.GetValue(NMPC_ELEMENTINFO_VALUE_TYPE.NMPC_ELEMENTINFO_LANGUAGE_ID) as string;
                                 }
                                 catch (Exception exception)
                                 {
@@ -1240,16 +1239,14 @@ namespace PlaybackLibrary
                                     MHStackTrace.Instance.Trace(exception);
                                     continue;
                                 }
-                                string Codec = elementInfo.Ptr.GetValue(NMPC_ELEMENTINFO_VALUE_TYPE.NMPC_ELEMENTINFO_AUDIO_CODEC_NAME) as string;
-                                int ChannelCount = 2;
+                                audio.AudioFormat = elementInfo.Ptr.GetValue(NMPC_ELEMENTINFO_VALUE_TYPE.NMPC_ELEMENTINFO_AUDIO_CODEC_NAME) as string;
+                                int channelCount = 2;
                                 object channelCountValue = elementInfo.Ptr.GetValue(NMPC_ELEMENTINFO_VALUE_TYPE.NMPC_ELEMENTINFO_AUDIO_CHANNELCOUNT);
-                                if (null != channelCountValue && !int.TryParse(channelCountValue.ToString(), out ChannelCount))
+                                if (null != channelCountValue && !int.TryParse(channelCountValue.ToString(), out channelCount))
                                 {
-                                    ChannelCount = 2;
+                                    channelCount = 2;
                                 }
-                                audio.LanguageId = LanguageId;
-                                audio.AudioFormat = Codec;
-                                audio.ChannelCount = ChannelCount;
+                                audio.ChannelCount = channelCount;
                                 audioStreamList.Add(audio);
                             }
                         }
@@ -1364,12 +1361,10 @@ namespace PlaybackLibrary
                                 elementSelection.Ptr.GetElementInfo(i)))
                             {
                                 var subtitle = new SubtitleInfo();
-                                string LanguageId = "";
-                                string LanguageExtend = "";
                                 try
                                 {
-                                    LanguageId = elementInfo.Ptr.GetValue(NMPC_ELEMENTINFO_VALUE_TYPE.NMPC_ELEMENTINFO_LANGUAGE_ID) as string;
-                                    LanguageExtend = elementInfo.Ptr.GetValue(NMPC_ELEMENTINFO_VALUE_TYPE.NMPC_ELEMENTINFO_LANGUAGE_EXTENSION) as string;
+                                    subtitle.LanguageId = elementInfo.Ptr.GetValue(NMPC_ELEMENTINFO_VALUE_TYPE.NMPC_ELEMENTINFO_LANGUAGE_ID) as string;
+                                    subtitle.LanguageExtend = elementInfo.Ptr.GetValue(NMPC_ELEMENTINFO_VALUE_TYPE.NMPC_ELEMENTINFO_LANGUAGE_EXTENSION) as string;
                                 }
                                 catch(Exception exception)
                                 {
@@ -1380,8 +1375,6 @@ namespace PlaybackLibrary
                                     MHStackTrace.Instance.Trace(exception);
                                     continue;
                                 }
-                                subtitle.LanguageId = LanguageId;
-                                subtitle.LanguageExtend = LanguageExtend;
                                 subtitleList.Add(subtitle);
                             }
                         }
@@ -1414,8 +1407,7 @@ namespace PlaybackLibrary
                         for (int i = 0; i < count; i++)
                         {
                             var angle = new AngleInfo();
-                            string AngleName = elementSelection.Ptr.GetElementDescription(i);
-                            angle.AngleName = AngleName;
+                            angle.AngleName = elementSelection.Ptr.GetElementDescription(i);
                             angleList.Add(angle);
                         }
                     }
@@ -1437,28 +1429,28 @@ namespace PlaybackLibrary
         /// <returns>the Bookmark includes MediaID and Bookmark Stream</returns>
         public static Bookmark CreateBookmarksAtCurrentPosition(this NMPCAdvancedMediaPlaybackClass mediaPlayback)
         {
-            Bookmark bk = new Bookmark();
+            Bookmark result = new Bookmark();
             IntPtr pptStreamPtr = IntPtr.Zero;
             try
             {
                 IStream btStream = null;
-                IntPtr hGlobal = System.Runtime.InteropServices.Marshal.AllocHGlobal(4096);
+                IntPtr hGlobal = Marshal.AllocHGlobal(4096);
                 NativeMethods.CreateStreamOnHGlobal(hGlobal, true, out pptStreamPtr);
                 if(pptStreamPtr!=IntPtr.Zero)
                 {
                     btStream = Marshal.GetObjectForIUnknown(pptStreamPtr) as IStream;
                 }
-                var bookmarkName = "";
+                var mediaId = "";
                 using (AutoComPtr<INMPCRTBookmark> bookmark = mediaPlayback.RequestRuntimeControlInterface<INMPCRTBookmark>())
                 {
                     bookmark.Ptr.BookmarkSerializeToStream(btStream);
                     btStream.Seek(0, 0, IntPtr.Zero);
-                    bookmarkName = bookmark.Ptr.BookmarkGetMediaID();
+                    mediaId = bookmark.Ptr.BookmarkGetMediaID();
                 }
-                if (bookmarkName.Length > 0)
+                if (mediaId.Length > 0)
                 {
-                    bk.MediaId = bookmarkName;
-                    bk.BookmarkStream = btStream;
+                    result.MediaId = mediaId;
+                    result.BookmarkStream = btStream;
                 }
             }
             finally
@@ -1469,7 +1461,7 @@ namespace PlaybackLibrary
                     pptStreamPtr = IntPtr.Zero;
                 }
             }
-            return bk;
+            return result;
         }
 
         /// <summary>
