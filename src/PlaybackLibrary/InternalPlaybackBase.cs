@@ -269,7 +269,7 @@ namespace PlaybackLibrary
         /// <summary>
         /// Selects a video stream.
         /// </summary>
-        public abstract bool SelectVideo(Int32 nNumber);
+        public abstract bool SelectVideo(Int32 number);
 
         /// <summary>
         /// Gets the secondary video streams.

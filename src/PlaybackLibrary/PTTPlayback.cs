@@ -66,14 +66,14 @@ namespace PlaybackLibrary
                         }
                     }
 
-                    using (AutoComPtr<INMPCSetupEventQueue> event_queue = PTTHelper.RequestSetupInterface<INMPCSetupEventQueue>(MediaPlayback))
+                    using (AutoComPtr<INMPCSetupEventQueue> setupEventQueue = PTTHelper.RequestSetupInterface<INMPCSetupEventQueue>(MediaPlayback))
                     {
                         if (eventQueue == null)
                         {
                             eventQueue = new EventQueue(this);
                         }
 
-                        event_queue.Ptr.SetupEventQueue(eventQueue, null);
+                        setupEventQueue.Ptr.SetupEventQueue(eventQueue, null);
                     }
 
                     if (TargetType == RenderingTargetType.Windowless)
@@ -289,7 +289,7 @@ namespace PlaybackLibrary
             Application.Current.Dispatcher.BeginInvoke(new Action(
             () =>
             {
-                HwndSource source = (HwndSource)PresentationSource.FromDependencyObject(System.Windows.Application.Current.MainWindow);
+                HwndSource source = (HwndSource)PresentationSource.FromDependencyObject(Application.Current.MainWindow);
                 if ((Environment.OSVersion.Version.Major == 6 && Environment.OSVersion.Version.Minor == 1))
                 {
                     source.CompositionTarget.RenderMode = RenderMode.SoftwareOnly;
@@ -619,7 +619,7 @@ namespace PlaybackLibrary
                 {
                     MHStackTrace.Instance.Trace(error);
                 }
-                return 1;
+                return Constants.playbackNormalSpeed;
             }
         }
 
@@ -766,7 +766,7 @@ namespace PlaybackLibrary
         /// <summary>
         /// See <see cref="PlayerInterfaceDoc.SelectVideo">PlayerInterface.SelectVideo</see> for details.
         /// </summary>
-        public override bool SelectVideo(Int32 nNumber)
+        public override bool SelectVideo(Int32 number)
         {
             //not support
             return false;
