@@ -82,11 +82,11 @@ namespace PlaybackLibrary
       { "NMPC.Audio.Format.AC3..{3CEA60F9-7153-4a73-AA63-493AAEC5DD3D}6",           LicenseLimitationId.NDL_BM_DOLBY_AudioAC3_AsDivX },
     };
 
-    private double speed = 1;
+    private double speed = Constants.playbackNormalSpeed;
     
-    private int defaultAudioLanguage = 0x0409; // English
-    private int defaultSubtitleLanguage = 0x0409; // English
-    private int defaultMenuLanguage = 0x0409; // English
+    private int defaultAudioLanguage = Constants.defaultLanguageCode; // English
+    private int defaultSubtitleLanguage = Constants.defaultLanguageCode; // English
+    private int defaultMenuLanguage = Constants.defaultLanguageCode; // English
     private AudioOutputMode audioOutputMode;
     private int compressionLevel;
     
@@ -133,7 +133,7 @@ namespace PlaybackLibrary
           {
             if (isUpdateVideoAndAudioStreamEnabled && getVideoAndAudioInfoTimer == null)
             {
-              getVideoAndAudioInfoTimer = new System.Windows.Threading.DispatcherTimer(TimeSpan.FromSeconds(3), DispatcherPriority.Background, GetVideoAndAudioInfoTimer_Tick, Dispatcher.CurrentDispatcher);
+              getVideoAndAudioInfoTimer = new DispatcherTimer(TimeSpan.FromSeconds(3), DispatcherPriority.Background, GetVideoAndAudioInfoTimer_Tick, Dispatcher.CurrentDispatcher);
               getVideoAndAudioInfoTimer.Start();
             }
             else if (!isUpdateVideoAndAudioStreamEnabled && getVideoAndAudioInfoTimer != null)
@@ -155,9 +155,9 @@ namespace PlaybackLibrary
           OnPlaybackEvent(e.eventCode);
         }
         else
-          Playback_BeginInvoke(new Action<PlaybackEventCode>((PlaybackEventCode event_code) =>
+          Playback_BeginInvoke(new Action<PlaybackEventCode>((PlaybackEventCode eventCode) =>
           {
-            OnPlaybackEvent(event_code);
+            OnPlaybackEvent(eventCode);
           }), new object[] { e.eventCode });
     }
 
@@ -198,7 +198,7 @@ namespace PlaybackLibrary
         Position = TimeSpan.FromSeconds(0);
         RemainTime = TimeSpan.FromSeconds(0);
         ElapsedTime = TimeSpan.FromSeconds(0);
-        Speed = 1;
+        Speed = Constants.playbackNormalSpeed;
 
         Mute = false; // Added the changing of mute to the playback lib
 
@@ -1138,7 +1138,7 @@ namespace PlaybackLibrary
 
       if (isUpdateVideoAndAudioStreamEnabled && getVideoAndAudioInfoTimer == null)
       {
-        getVideoAndAudioInfoTimer = new System.Windows.Threading.DispatcherTimer(TimeSpan.FromSeconds(3), DispatcherPriority.Background, GetVideoAndAudioInfoTimer_Tick, Dispatcher.CurrentDispatcher);
+        getVideoAndAudioInfoTimer = new DispatcherTimer(TimeSpan.FromSeconds(3), DispatcherPriority.Background, GetVideoAndAudioInfoTimer_Tick, Dispatcher.CurrentDispatcher);
         getVideoAndAudioInfoTimer.Start();
       }
     }
@@ -1356,7 +1356,7 @@ namespace PlaybackLibrary
         Position = TimeSpan.FromSeconds(0);
         RemainTime = TimeSpan.FromSeconds(0);
         ElapsedTime = TimeSpan.FromSeconds(0);
-        Speed = 1;
+        Speed = Constants.playbackNormalSpeed;
 
         Mute = false; // Added the changing of mute to the playback lib
 
@@ -1651,7 +1651,7 @@ namespace PlaybackLibrary
           throw new ArgumentNullException("modes");
       }
 
-      var preffered = from mode in new []
+      var preferred = from mode in new []
       {
         "NMPC.RenderingMode.Stretch..{B571BEB6-EABD-49AD-B6FB-37236A312E1E}",
         "NMPC.RenderingMode.StretchAuto..{CAF8B9D2-CED1-4889-83E0-F5E9F608D171}",
@@ -1661,7 +1661,7 @@ namespace PlaybackLibrary
       where modes.Contains(mode)
       select mode;
 
-      return preffered.Concat(modes.Except(preffered));
+      return preferred.Concat(modes.Except(preferred));
     }
 
     [SuppressMessage("Microsoft.Design", "CA1031:DoNotCatchGeneralExceptionTypes")]
@@ -1744,7 +1744,7 @@ namespace PlaybackLibrary
       }
     }
 
-    #region WPF Control SIze
+    #region WPF Control Size
     [SuppressMessage("Microsoft.Design", "CA1031:DoNotCatchGeneralExceptionTypes")]
     private void SetDisplayArea(Size newSize)
     {
@@ -1766,7 +1766,7 @@ namespace PlaybackLibrary
         }
       }));
     }
-    #endregion // WPF Control SIze
+    #endregion // WPF Control Size
     #endregion // WPF Control Size based Rendering
 
     #region DisplayChanged
