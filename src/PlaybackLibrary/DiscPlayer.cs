@@ -131,7 +131,7 @@ namespace PlaybackLibrary
             DoResumeBookmark();
 
             //
-            // restore angle and title after start playlack
+            // restore angle and title after start playback
             //
             LoadTitles();
             LoadAngles();
@@ -491,7 +491,7 @@ namespace PlaybackLibrary
         /// <summary>
         /// Gets the drive region codes.
         /// </summary>
-        public System.Collections.Generic.IList<int> DriveRegionCodes
+        public IList<int> DriveRegionCodes
         {
             get
             {
@@ -502,7 +502,7 @@ namespace PlaybackLibrary
                 }
                 else
                 {
-                    return new System.Collections.Generic.List<int>();
+                    return new List<int>();
                 }
             }
         }
@@ -529,7 +529,7 @@ namespace PlaybackLibrary
         /// <summary>
         /// Gets the disc region codes.
         /// </summary>
-        public System.Collections.Generic.IList<int> DiscRegionCodes
+        public IList<int> DiscRegionCodes
         {
             get
             {
@@ -1208,7 +1208,7 @@ namespace PlaybackLibrary
 
         public bool CanSelectAngle(int number)
         {
-            return this.Playback_Invoke<bool>((Func<bool>)delegate()
+            return this.Playback_Invoke<bool>(delegate()
             {
                 InternalPlaybackBase playback = CurrentPlayer;
                 return (null != playback) && playback.CanSelectAngle(number);
@@ -1429,7 +1429,7 @@ namespace PlaybackLibrary
 
         public bool CanSelectChapter(int titleNumber, int chapterNumber)
         {
-            return this.Playback_Invoke<bool>((Func<bool>)delegate()
+            return this.Playback_Invoke<bool>(delegate()
             {
                 InternalPlaybackBase playback = CurrentPlayer;
                 return (null != playback) && playback.CanSelectChapter(titleNumber, chapterNumber);
@@ -1438,7 +1438,7 @@ namespace PlaybackLibrary
 
         public bool CanSelectTitle(int index)
         {
-            return this.Playback_Invoke<bool>((Func<bool>)delegate()
+            return this.Playback_Invoke<bool>(delegate()
             {
                 InternalPlaybackBase playback = CurrentPlayer;
                 return (null != playback) && ((index >= 0) && (index < Titles.Count)) && playback.CanSelectTitle(index);
