@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.Diagnostics.CodeAnalysis;
 using System.Windows;
 
+using Ellemex.Framework.MediaLibrary.Helper;
 using NMPlaybackComponentLib;
 
 
@@ -51,19 +52,18 @@ namespace PlaybackLibrary
 							TitleInfo title = new TitleInfo();
 							List<string> chapters = new List<string>();
 
-							string titleInfo = titleProvider.Ptr.GetElementDescription(curTitle);
+							string titleName = titleProvider.Ptr.GetElementDescription(curTitle);
 							using (AutoComPtr<INMPCRTElementSelection> chapterProvider = new AutoComPtr<INMPCRTElementSelection>(titleProvider.Ptr.GetElementSelection(curTitle)))
 							{
 								int chapterCount = chapterProvider.Ptr.GetElementCount();
 								for (int curChapter = 0; curChapter < chapterCount; ++curChapter)
 								{
-									string chapterName = chapterProvider.Ptr.GetElementDescription(curChapter);
-									chapters.Add(chapterName);
+									chapters.Add(chapterProvider.Ptr.GetElementDescription(curChapter));
 								}
 								title.ReplaceChapters(chapters);
 							}
 
-							title.TitleName = titleInfo;
+							title.TitleName = titleName;
 
 							currentTitle = titleProvider.Ptr.GetCurrentElement();
 							ret.Add(title);
@@ -73,14 +73,14 @@ namespace PlaybackLibrary
 			}
 			catch (Exception exc)
 			{
-				Ellemex.Framework.MediaLibrary.Helper.MHStackTrace.Instance.Trace(exc);
+				MHStackTrace.Instance.Trace(exc);
 			}
 
 			return PlaybackEventHelper.GetNewView(ret, currentTitle);
 		}
 
 		/// <summary>
-		/// Gets the titel number of the currently played media file
+		/// Gets the title number of the currently played media file
 		/// </summary>
 		public override int CurrentTitleNumber
 		{
@@ -91,7 +91,7 @@ namespace PlaybackLibrary
 		}
 
 		/// <summary>
-		/// Gets the chatper number of the currently played media file
+		/// Gets the chapter number of the currently played media file
 		/// </summary>
 		[SuppressMessage("Microsoft.Design", "CA1031:DoNotCatchGeneralExceptionTypes")]
 		public override int CurrentChapterNumber
@@ -113,7 +113,7 @@ namespace PlaybackLibrary
 				}
 				catch (Exception exc)
 				{
-					Ellemex.Framework.MediaLibrary.Helper.MHStackTrace.Instance.Trace(exc);
+					MHStackTrace.Instance.Trace(exc);
 				}
 
 				return -1;
@@ -142,8 +142,7 @@ namespace PlaybackLibrary
 							// check whether we already are at the correct title
 							if (titleNumber == titleProvider.Ptr.GetCurrentElement())
 							{
-								bool canSelect = chapterProvider.Ptr.CanSelectElement(chapterNumber);
-								return canSelect;
+								return chapterProvider.Ptr.CanSelectElement(chapterNumber);
 							}
 
 							// check whether we can select the title
@@ -157,7 +156,7 @@ namespace PlaybackLibrary
 			}
 			catch (Exception exc)
 			{
-				Ellemex.Framework.MediaLibrary.Helper.MHStackTrace.Instance.Trace(exc);
+				MHStackTrace.Instance.Trace(exc);
 			}
 
 			return false;
@@ -212,8 +211,8 @@ namespace PlaybackLibrary
 							AutoComPtr<INMPCRTElementSelection> chapterProvider = new AutoComPtr<INMPCRTElementSelection>(
 							selectionProvider.Ptr.GetElementSelection(titleNumber)))
 						{
-							int cnt = chapterProvider.Ptr.GetElementCount();
-							if (chapterNumber < cnt && chapterProvider.Ptr.CanSelectElement(chapterNumber))
+							int chapterCount = chapterProvider.Ptr.GetElementCount();
+							if (chapterNumber < chapterCount && chapterProvider.Ptr.CanSelectElement(chapterNumber))
 							{
 								chapterProvider.Ptr.SelectElement(chapterNumber);
 							}
@@ -249,7 +248,7 @@ namespace PlaybackLibrary
 			}
 			catch (Exception exc)
 			{
-				Ellemex.Framework.MediaLibrary.Helper.MHStackTrace.Instance.Trace(exc);
+				MHStackTrace.Instance.Trace(exc);
 				return false;
 			}
 		}
@@ -276,7 +275,7 @@ namespace PlaybackLibrary
 			}
 			catch (Exception exc)
 			{
-				Ellemex.Framework.MediaLibrary.Helper.MHStackTrace.Instance.Trace(exc);
+				MHStackTrace.Instance.Trace(exc);
 				return false;
 			}
 		}
@@ -367,33 +366,30 @@ namespace PlaybackLibrary
 		{
 			try
 			{
-				using (AutoComPtr<INMPCRTRegionCode> eprov = PTTHelper.RequestRuntimeControlInterface<INMPCRTRegionCode>(MediaPlayback))
+				using (AutoComPtr<INMPCRTRegionCode> regionCode = PTTHelper.RequestRuntimeControlInterface<INMPCRTRegionCode>(MediaPlayback))
 				{
 					driveRegionCodes.Clear();
 					discRegionCodes.Clear();
-					int count = 0;
-					count = eprov.Ptr.GetDriveRegionCodesCount();
+					int count = regionCode.Ptr.GetDriveRegionCodesCount();
 					for (int i = 0; i < count; ++i)
 					{
-						driveRegionCodes.Add(eprov.Ptr.GetDriveRegionCode(i));
+						driveRegionCodes.Add(regionCode.Ptr.GetDriveRegionCode(i));
 					}
 
-					count = eprov.Ptr.GetDiscRegionCodesCount();
+					count = regionCode.Ptr.GetDiscRegionCodesCount();
 					for (int i = 0; i < count; ++i)
 					{
-						discRegionCodes.Add(eprov.Ptr.GetDiscRegionCode(i));
+						discRegionCodes.Add(regionCode.Ptr.GetDiscRegionCode(i));
 					}
 
-					int drc = 0;
-					eprov.Ptr.GetDriveRegionCounter(out drc);
-					driveRegionCounter = drc;
+					regionCode.Ptr.GetDriveRegionCounter(out driveRegionCounter);
 
-					return eprov.Ptr.IsRegionCodeCompatible();
+					return regionCode.Ptr.IsRegionCodeCompatible();
 				}
 			}
 			catch (Exception exc)
 			{
-				Ellemex.Framework.MediaLibrary.Helper.MHStackTrace.Instance.Trace(exc);
+				MHStackTrace.Instance.Trace(exc);
 				return false;
 			}
 		}
@@ -403,9 +399,9 @@ namespace PlaybackLibrary
 		/// </summary>
 		public override void ChangeRegionCode(int oldRegionCode, int newRegionCode)
 		{
-			using (AutoComPtr<INMPCRTRegionCode> eprov = PTTHelper.RequestRuntimeControlInterface<INMPCRTRegionCode>(MediaPlayback))
+			using (AutoComPtr<INMPCRTRegionCode> regionCode = PTTHelper.RequestRuntimeControlInterface<INMPCRTRegionCode>(MediaPlayback))
 			{
-				eprov.Ptr.ChangeDriveRegionCode(oldRegionCode, newRegionCode);
+				regionCode.Ptr.ChangeDriveRegionCode(oldRegionCode, newRegionCode);
 			}
 		}
 	}
