@@ -186,6 +186,7 @@ namespace PlaybackLibrary
     [SuppressMessage("Microsoft.Design", "CA1031:DoNotCatchGeneralExceptionTypes")]
     private void DoStartPlayback(Uri uri, MediaDiscType sourceType, double startPosition, bool restart)
     {
+      System.Windows.Forms.UserControl old = null;
       try
       {
         if (!restart && IsMediaInUseOrInvalid(uri, sourceType))
@@ -199,7 +200,6 @@ namespace PlaybackLibrary
         PlaySourceType = sourceType;
         SetPlaybackUri(uri);
 
-        System.Windows.Forms.UserControl old = null;
         IntPtr renderWindowHandle = (IntPtr)Invoke(new Func<IntPtr>(() => GetRenderWindow(sourceType, out old).Handle));
         BuildPlayback(renderWindowHandle, uri, sourceType, startPosition);
         if (ErrorCode == PlaybackErrorCode.Success)
@@ -210,15 +210,18 @@ namespace PlaybackLibrary
         {
           DoStopCurrentPlayback(true);
         }
-
-        if (old != null)
-        {
-          BeginInvoke(new Action(old.Dispose));
-        }
       }
       catch (Exception ex)
       {
         MHStackTrace.Instance.Trace(ex);
+        ErrorCode = PlaybackErrorCode.FatalOnStartup;
+      }
+      finally
+      {
+        if (old != null)
+        {
+          BeginInvoke(new Action(old.Dispose));
+        }
       }
     }
 

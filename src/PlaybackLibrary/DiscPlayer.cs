@@ -919,7 +919,10 @@ namespace PlaybackLibrary
         {
             get
             {
-                return bookmarks.AsReadOnly();
+                lock (SyncObject)
+                {
+                    return new List<Bookmark>(bookmarks).AsReadOnly();
+                }
             }
         }
 

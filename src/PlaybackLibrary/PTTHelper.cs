@@ -1237,7 +1237,6 @@ namespace PlaybackLibrary
                                     // Call GetValue(NMPC_ELEMENTINFO_VALUE_TYPE.NMPC_ELEMENTINFO_LANGUAGE_ID) failed.
                                     // 0x804D0004 : Call GetValue(NMPC_ELEMENTINFO_VALUE_TYPE.NMPC_ELEMENTINFO_LANGUAGE_ID) failed.
                                     MHStackTrace.Instance.Trace(exception);
-                                    continue;
                                 }
                                 audio.AudioFormat = elementInfo.Ptr.GetValue(NMPC_ELEMENTINFO_VALUE_TYPE.NMPC_ELEMENTINFO_AUDIO_CODEC_NAME) as string;
                                 int channelCount = 2;
@@ -1373,7 +1372,6 @@ namespace PlaybackLibrary
                                     // Call GetValue(NMPC_ELEMENTINFO_VALUE_TYPE.NMPC_ELEMENTINFO_LANGUAGE_ID) failed.
                                     // 0x804D0004 : Call GetValue(NMPC_ELEMENTINFO_VALUE_TYPE.NMPC_ELEMENTINFO_LANGUAGE_ID) failed.
                                     MHStackTrace.Instance.Trace(exception);
-                                    continue;
                                 }
                                 subtitleList.Add(subtitle);
                             }
